@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: loads scene 0 and plays it from standard input, one line a frame.
+// Stand-in for the Unity player: plays from scene 0 on, a frame a line of standard input.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

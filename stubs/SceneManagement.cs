@@ -1,5 +1,4 @@
 // Stand-in for Unity's scene manager, with the two scenes built in code.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
@@ -17,7 +16,7 @@ public static class SceneManager
     internal static IEnumerable<T> Find<T>(bool includeInactive = false) => objects.Where(g => includeInactive || g.activeSelf).SelectMany(g => g.components).OfType<T>();
     public static Scene GetActiveScene() => active;
     public static Scene GetSceneAt(int index) => active;
-    public static void LoadScene(string name) => LoadScene(Array.IndexOf(names, name));
+    public static void LoadScene(string name) => LoadScene(System.Array.IndexOf(names, name));
 
     public static void LoadScene(int buildIndex)
     {
